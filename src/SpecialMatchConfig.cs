@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+using SimpleJSON;
+
+public class SpecialMatchConfig {
+	public System.Int32 fastMatchTurnTime = 12;
+	public System.Int32 blockMatchaffectedCellsMax = 2;
+	public System.Int32 bonusMatchaffectedCellsMax = 4;
+	public System.Int32 bonusMatchMaxBonus = 2;
+
+	public SpecialMatchData fastMatchData;
+	public SpecialMatchData blockMatchData;
+	public SpecialMatchData bonusMatchData;
+	public SpecialMatchData chainMatchData;
+
+	public System.Int32 valorTokenMin;
+	public System.Int32 valorTokenMax = 11;
+
+	public SpecialMatchConfig ( JSONNode data ) {
+		// Without rule data the four SpecialMatchData stay default, with division 0 and
+		// probability 0.
+		if(data == null)
+			return;
+
+		fastMatchData = new SpecialMatchData (data ["fast_match"]);
+		blockMatchData = new SpecialMatchData (data ["block_match"]);
+		bonusMatchData = new SpecialMatchData (data ["bonus_match"]);
+		chainMatchData = new SpecialMatchData (data ["chain_match"]);
+
+		// Unlike the defaults above, a missing key here becomes 0 through AsInt.
+		fastMatchTurnTime = data ["fast_match"]["turn_time"].AsInt;
+		blockMatchaffectedCellsMax = data ["block_match"]["affected_cells_max"].AsInt;
+		bonusMatchaffectedCellsMax = data ["bonus_match"]["affected_cells_max"].AsInt;
+		bonusMatchMaxBonus = data ["bonus_match"]["max_bonus"].AsInt;
+	}
+
+	public struct SpecialMatchData {
+		public System.Int32 minDivision;
+		public float probability;
+
+		public SpecialMatchData ( JSONNode data ) {
+			minDivision = data ["min_division"].AsInt;
+			probability = data ["probability"].AsFloat;
+		}
+	}
+}
