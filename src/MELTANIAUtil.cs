@@ -770,7 +770,7 @@ public static class MELTANIAUtil
     /*
      * ColorPrincipalTeam 
      */
-    public static Color GetColorPrincipalTeam(int idEquipo, bool inMatch)
+    public static Color GetColorPrincipalTeam(int idEquipo, bool inMatch = false)
     {
         // true selects the match colour field and false selects the general one. Both read through
         // GetTeamConfiguration, so an unknown id gives whatever GetColor returns for null.
@@ -809,7 +809,7 @@ public static class MELTANIAUtil
     /*
      * Color Secundario del Equipo
      */
-    public static Color GetColorSecundarioTeam(int id, bool inMatch)
+    public static Color GetColorSecundarioTeam(int id, bool inMatch = false)
     {
         // The same split as the main colour: true reads secundaryMatchColor and false reads
         // secundaryColor.

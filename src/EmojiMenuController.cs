@@ -1,0 +1,8 @@
+public class EmojiMenuController {
+	public enum Emojis {
+		Feliz,
+		Triste,
+		Enfadado,
+		Sorprendido
+	}
+}

@@ -1,0 +1,6 @@
+public enum SpecialRule {
+	NONE = 0,
+	FAST_MATCH,
+	BLOCK_MATCH,
+	BONUS_MATCH
+}

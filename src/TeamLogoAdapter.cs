@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TeamLogoAdapter : MELTANIATeamLogo {
+	public void Setup (int teamId) {
+		SetLogo (teamId);
+	}
+}

@@ -1,0 +1,4 @@
+public class UserPlayer : Player {
+	public UserPlayer (int teamID) : base (teamID) {
+	}
+}
