@@ -22,8 +22,10 @@ public class LoadingScene : MonoBehaviour {
 		}
 
 		User.instance.Fill(response["User"]);
+		Debug.Log("Logged in: user " + User.instance.id + ", " + User.instance.coins + " coins, league " + User.instance.league);
 		User.instance.dailyRewardsData = new DailyRewardsManager(response["DailyRewards"]);
 		Config.Init(response["Config"]);
+		Debug.Log("Configuration applied: win " + Config.coinsWin + " coins, draw " + Config.coinsDraw + ", flip " + Config.coinsFlip);
 		AnalyticsPRINOTRA.userID();
 		PhotonManager.instance.Init();
 		if (FacebookFacade.IsLoggedIn())
@@ -35,6 +37,7 @@ public class LoadingScene : MonoBehaviour {
 	IEnumerator LoadHome () {
 		while (LegalYLogos.instance == null || !LegalYLogos.instance.done)
 			yield return null;
+		Debug.Log("Loading Home");
 		SceneManager.LoadScene("Home");
 	}
 }

@@ -65,14 +65,6 @@ public static class PhotonNetwork {
 		get { return inRoom ? currentRoom : null; }
 	}
 
-	public static PhotonPlayer[] otherPlayers {
-		get {
-			if (!inRoom)
-				return new PhotonPlayer[0];
-			return currentRoom.players.FindAll (p => p != player).ToArray ();
-		}
-	}
-
 	public static bool ConnectToRegion (CloudRegionCode region, string gameVersion) {
 		if (state != State.Disconnected)
 			return false;

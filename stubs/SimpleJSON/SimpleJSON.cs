@@ -30,26 +30,6 @@ namespace SimpleJSON {
 			}
 		}
 
-		public JSONNode this [int index] {
-			get {
-				JsonArray arr = node as JsonArray;
-				if (arr != null) return index >= 0 && index < arr.Count ? new JSONNode(arr[index], false) : Missing;
-				int i = 0;
-				foreach (JSONNode child in Childs) {
-					if (i++ == index) return child;
-				}
-				return Missing;
-			}
-		}
-
-		public int Count {
-			get {
-				if (node is JsonArray) return ((JsonArray)node).Count;
-				if (node is JsonObject) return ((JsonObject)node).Count;
-				return 0;
-			}
-		}
-
 		public IEnumerable<JSONNode> Childs {
 			get {
 				if (node is JsonArray) {

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes {
+	static void Game () {
+		MainCamera ();
+	}
+}
