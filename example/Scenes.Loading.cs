@@ -12,7 +12,8 @@ public static partial class Scenes {
 		Add<NetworkManager> ("NetworkManager");
 		Add<PhotonManager> ("PhotonManager");
 		Add<FacebookFacade> ("FacebookFacade");
-		Add<AnalyticsPRINOTRA> ("Analytics");
+		// Under a kept object, so its 60- and 180-second timers outlive the Loading scene.
+		Add<AnalyticsPRINOTRA> ("Analytics", services.transform);
 		Add<FyberPRINOTRA> ("Fyber");
 		Add<PushServiceManager> ("Pushes");
 		Add<RarityDontDestroy> ("Rarity");

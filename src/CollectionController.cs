@@ -25,6 +25,7 @@ public class CollectionController : MonoBehaviour {
 		filas.Clear ();
 
 		foreach (CardData card in User.instance.collection) {
+			if (card.copies <= 0) continue;
 			Text fila = Instantiate (filaPrefab, container);
 			fila.text = card.Name + " x" + card.copies;
 			filas.Add (fila);

@@ -205,7 +205,8 @@ public class FriendManager : MonoBehaviour {
 			else
 				amigo.retar.gameObject.SetActive (!apagaEnciende);
 		}
-		ActualizaState ();
+		if (!apagaEnciende)
+			ActualizaState ();
 
 	}
 	/// <summary>

@@ -295,6 +295,7 @@ public class GameManager : MonoBehaviour {
 		form.AddField ("score", userPlayer.score);
 		form.AddField ("friend", isPrivateMatch ? 1 : 0);
 		form.AddField ("tournament", stats.isTorneo ? 1 : 0);
+		form.AddField ("last_round", stats.isUltimaRondaTorneo ? 1 : 0);
 		stats.SetFormVariables (form);
 		Services.instance.GetService ("Match", "finish", form, delegate (JSONNode json) {
 			OnMatchFinished (json, result);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Facebook.Unity;
 using GameServer;
 using UnityEngine;
@@ -16,6 +17,11 @@ public static class TestGame {
 		EngineHost.Reset ();
 		PhotonNetwork.ResetStandIn ();
 		FB.SetAccount (null);
+		// What a fresh start of the game would have: no friend list, no challenge, no match kind.
+		BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+		typeof (FacebookFacade).GetField ("facebookFriendDataList", hidden).SetValue (null, null);
+		typeof (FriendRequestManager).GetField ("instance", hidden).SetValue (null, null);
+		PhotonManager.isPrivateMatch = PhotonManager.isTournamentMatch = PhotonManager.isFriendsLoaded = false;
 		GoogleAnalyticsV3.Hits.Clear ();
 		Fabric.Crashlytics.Crashlytics.Reports.Clear ();
 		if (server != null) server.Stop ();

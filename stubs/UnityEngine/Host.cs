@@ -60,7 +60,7 @@ namespace UnityEngine {
 			Time.deltaTime = 0f;
 			Input.pending.Clear ();
 			Input.down.Clear ();
-			PlayerPrefs.DeleteAll ();
+			PlayerPrefs.values.Clear ();
 			Random.rng = new System.Random ();
 			Application.quitRequested = false;
 			WWW.inFlight.Clear ();
@@ -73,7 +73,7 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
 		internal static List<Invocation> invokes = new List<Invocation> ();
-		internal static List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>> ();
+		internal static List<Object> doomed = new List<Object> ();
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action> ();
 		internal static List<string> sceneNames = new List<string> ();
 		internal static List<AsyncOperation> asyncLoads = new List<AsyncOperation> ();
@@ -135,8 +135,8 @@ namespace UnityEngine {
 			foreach (Transform c in g.transform.children.ToArray ()) if (c.gameObject.activeSelf) Deactivate (c.gameObject);
 		}
 
-		internal static void Destroy (Object o, float t) {
-			if (!(o is null)) doomed.Add (new KeyValuePair<Object, double> (o, Time.now + t));
+		internal static void Destroy (Object o) {
+			if (!(o is null)) doomed.Add (o);
 		}
 
 		internal static void DestroyNow (Object o) {
@@ -314,9 +314,9 @@ namespace UnityEngine {
 			}
 			WWW.AwaitInFlight (10000);
 			RunCoroutines ();
-			foreach (KeyValuePair<Object, double> d in doomed.Where (d => d.Value <= Time.now + 1e-4).ToArray ()) {
-				doomed.Remove (d);
-				DestroyNow (d.Key);
+			foreach (Object o in doomed.ToArray ()) {
+				doomed.Remove (o);
+				DestroyNow (o);
 			}
 			endOfFrame = true;
 			try { RunCoroutines (); } finally { endOfFrame = false; }
@@ -330,10 +330,9 @@ namespace UnityEngine {
 				LoadNow (name);
 			}
 			foreach (AsyncOperation op in asyncLoads.ToArray ()) {
-				if (!op.allowSceneActivation) { op.progress = 0.9f; continue; }
+				if (!op.allowSceneActivation) continue;
 				asyncLoads.Remove (op);
 				LoadNow (op.scene);
-				op.progress = 1f;
 				op.isDone = true;
 			}
 		}

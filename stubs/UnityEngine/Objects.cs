@@ -27,15 +27,13 @@ namespace UnityEngine {
 		public override int GetHashCode () { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode (this); }
 		public override string ToString () { return destroyed ? "null" : name + " (" + GetType ().FullName + ")"; }
 
-		public static void Destroy (Object o) { Runtime.Destroy (o, 0f); }
-		public static void Destroy (Object o, float t) { Runtime.Destroy (o, t); }
+		public static void Destroy (Object o) { Runtime.Destroy (o); }
 		public static void DontDestroyOnLoad (Object o) {
 			GameObject g = o as GameObject ?? (o is Component c ? c.gameObject : null);
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
 		public static T Instantiate<T> (T original) where T : Object { return (T) Runtime.Instantiate (original, null, false); }
 		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T) Runtime.Instantiate (original, parent, false); }
-		public static T Instantiate<T> (T original, Transform parent, bool worldPositionStays) where T : Object { return (T) Runtime.Instantiate (original, parent, worldPositionStays); }
 		public static Object Instantiate (Object original) { return Runtime.Instantiate (original, null, false); }
 		public static T[] FindObjectsOfType<T> () where T : Object { return Runtime.LiveComponents ().OfType<T> ().ToArray (); }
 		public static T FindObjectOfType<T> () where T : Object { return Runtime.LiveComponents ().OfType<T> ().FirstOrDefault (); }
@@ -54,9 +52,6 @@ namespace UnityEngine {
 			components.Add (tr);
 			Runtime.objects.Add (this);
 			Runtime.building?.Add (this);
-		}
-		public GameObject (string name, params Type[] types) : this (name) {
-			foreach (Type t in types) AddComponent (t);
 		}
 
 		public Transform transform { get { return tr; } }
@@ -79,8 +74,7 @@ namespace UnityEngine {
 		public Component AddComponent (Type type) {
 			if (typeof (Transform).IsAssignableFrom (type)) return tr;
 			foreach (RequireComponent rc in type.GetCustomAttributes (typeof (RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent (req) == null) AddComponent (req);
+				if (GetComponent (rc.m_Type0) == null) AddComponent (rc.m_Type0);
 			Component c = (Component) Activator.CreateInstance (type, true);
 			c.go = this;
 			components.Add (c);
@@ -92,10 +86,6 @@ namespace UnityEngine {
 			return components.FirstOrDefault (c => !c.destroyed && type.IsInstanceOfType (c));
 		}
 		public T GetComponent<T> () { return (T) (object) GetComponent (typeof (T)); }
-		public T[] GetComponents<T> () { return components.Where (c => !c.destroyed).OfType<T> ().ToArray (); }
-		public T GetComponentInChildren<T> (bool includeInactive = false) {
-			return GetComponentsInChildren<T> (includeInactive).FirstOrDefault ();
-		}
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) {
 			List<T> list = new List<T> ();
 			Collect (tr, includeInactive, list);
@@ -103,7 +93,7 @@ namespace UnityEngine {
 		}
 		static void Collect<T> (Transform t, bool inactive, List<T> list) {
 			if (!inactive && !t.gameObject.activeInHierarchy) return;
-			list.AddRange (t.gameObject.GetComponents<T> ());
+			list.AddRange (t.gameObject.components.Where (c => !c.destroyed).OfType<T> ());
 			foreach (Transform c in t.children) Collect (c, inactive, list);
 		}
 		public T GetComponentInParent<T> () {
@@ -124,9 +114,6 @@ namespace UnityEngine {
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
-		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
-		public T GetComponentInChildren<T> (bool includeInactive = false) { return go.GetComponentInChildren<T> (includeInactive); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return go.GetComponentsInChildren<T> (includeInactive); }
 		public T GetComponentInParent<T> () { return go.GetComponentInParent<T> (); }
 	}
 
@@ -143,7 +130,6 @@ namespace UnityEngine {
 				}
 			}
 		}
-		public bool isActiveAndEnabled { get { return en && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -155,14 +141,9 @@ namespace UnityEngine {
 			return Runtime.StartCoroutine (this, e, methodName);
 		}
 		public void StopCoroutine (string methodName) { Runtime.StopCoroutines (this, c => c.methodName == methodName); }
-		public void StopCoroutine (IEnumerator routine) { Runtime.StopCoroutines (this, c => c.Runs (routine)); }
-		public void StopCoroutine (Coroutine routine) { Runtime.StopCoroutines (this, c => c == routine); }
-		public void StopAllCoroutines () { Runtime.StopCoroutines (this, c => true); }
 		public void Invoke (string methodName, float time) { Runtime.invokes.Add (new Runtime.Invocation { owner = this, method = methodName, due = Time.time + time }); }
 		public void CancelInvoke (string methodName) { Runtime.invokes.RemoveAll (i => i.owner == (object) this && i.method == methodName); }
 		public void CancelInvoke () { Runtime.invokes.RemoveAll (i => i.owner == (object) this); }
-		public bool IsInvoking (string methodName) { return Runtime.invokes.Exists (i => i.owner == (object) this && i.method == methodName); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class YieldInstruction { }
@@ -189,15 +170,12 @@ namespace UnityEngine {
 		internal int sinceFrame;
 		internal float sinceTime;
 		internal bool done, atEnd;
-
-		internal bool Runs (IEnumerator e) { return stack.Contains (e); }
 	}
 
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent (Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent (Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 
 	[AttributeUsage (AttributeTargets.Class)]

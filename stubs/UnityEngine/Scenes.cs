@@ -6,7 +6,6 @@ namespace UnityEngine {
 	public class AsyncOperation : YieldInstruction {
 		internal string scene;
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
 }
@@ -15,11 +14,10 @@ namespace UnityEngine.SceneManagement {
 
 	public struct Scene {
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager {
-		public static Scene GetActiveScene () { return new Scene { name = Runtime.activeScene, buildIndex = Runtime.sceneNames.IndexOf (Runtime.activeScene) }; }
+		public static Scene GetActiveScene () { return new Scene { name = Runtime.activeScene }; }
 		public static void LoadScene (string sceneName) { Runtime.pendingLoad = sceneName; }
 		public static AsyncOperation LoadSceneAsync (string sceneName) {
 			AsyncOperation op = new AsyncOperation { scene = sceneName };

@@ -11,7 +11,6 @@ namespace UnityEngine {
 		internal static double now;
 		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float) now; } }
-		public static int frameCount { get { return Runtime.frame; } }
 	}
 
 	public enum KeyCode {
@@ -28,7 +27,6 @@ namespace UnityEngine {
 
 	public static class Random {
 		internal static System.Random rng = new System.Random ();
-		public static void InitState (int seed) { rng = new System.Random (seed); }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
 		public static float Range (float min, float max) { return min + (float) rng.NextDouble () * (max - min); }
 		public static float value { get { return (float) rng.NextDouble (); } }
@@ -36,12 +34,8 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log (object message) { Console.WriteLine (message); }
-		public static void Log (object message, Object context) { Log (message); }
-		public static void LogFormat (string format, params object[] args) { Log (string.Format (format, args)); }
 		public static void LogWarning (object message) { Console.WriteLine ("Warning: " + message); }
-		public static void LogWarning (object message, Object context) { LogWarning (message); }
 		public static void LogError (object message) { Console.WriteLine ("Error: " + message); }
-		public static void LogError (object message, Object context) { LogError (message); }
 		public static void LogException (Exception e) { Console.WriteLine ("Exception: " + e); }
 	}
 
@@ -49,13 +43,8 @@ namespace UnityEngine {
 		internal static Dictionary<string, object> values = new Dictionary<string, object> ();
 		public static int GetInt (string key, int defaultValue = 0) { return values.TryGetValue (key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt (string key, int value) { values[key] = value; }
-		public static float GetFloat (string key, float defaultValue = 0f) { return values.TryGetValue (key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetFloat (string key, float value) { values[key] = value; }
 		public static string GetString (string key, string defaultValue = "") { return values.TryGetValue (key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString (string key, string value) { values[key] = value; }
-		public static bool HasKey (string key) { return values.ContainsKey (key); }
-		public static void DeleteKey (string key) { values.Remove (key); }
-		public static void DeleteAll () { values.Clear (); }
 		public static void Save () { }
 	}
 
@@ -75,9 +64,6 @@ namespace UnityEngine {
 				if (!(info.Properties[i].AttributeProvider is FieldInfo)) info.Properties.RemoveAt (i);
 		}
 		public static string ToJson (object obj) { return obj == null ? "" : JsonSerializer.Serialize (obj, obj.GetType (), options); }
-		public static string ToJson (object obj, bool prettyPrint) {
-			return obj == null ? "" : JsonSerializer.Serialize (obj, obj.GetType (), new JsonSerializerOptions (options) { WriteIndented = prettyPrint });
-		}
 	}
 
 	public static class StackTraceUtility {

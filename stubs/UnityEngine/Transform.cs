@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Transform and RectTransform (every transform here is a RectTransform).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		[NonSerialized] internal Transform parentT;
 		[NonSerialized] internal List<Transform> children = new List<Transform> ();
 		Vector3 lp;
@@ -15,7 +14,6 @@ namespace UnityEngine {
 		internal Transform () { }
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
-		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 		public Vector3 position {
 			get { return parentT == null ? lp : parentT.TransformPoint (lp); }
@@ -25,32 +23,23 @@ namespace UnityEngine {
 			get { return parentT == null ? lr : parentT.rotation * lr; }
 			set { lr = parentT == null ? value : Quaternion.Inverse (parentT.rotation) * value; }
 		}
-		public Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale (parentT.lossyScale, ls); } }
+		internal Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale (parentT.lossyScale, ls); } }
 
 		public Vector3 TransformPoint (Vector3 p) {
 			Vector3 q = lp + lr * Vector3.Scale (ls, p);
 			return parentT == null ? q : parentT.TransformPoint (q);
 		}
-		public Vector3 InverseTransformPoint (Vector3 p) {
+		internal Vector3 InverseTransformPoint (Vector3 p) {
 			Vector3 q = (parentT == null ? p : parentT.InverseTransformPoint (p)) - lp;
 			q = Quaternion.Inverse (lr) * q;
 			return new Vector3 (q.x / ls.x, q.y / ls.y, q.z / ls.z);
 		}
 
 		public Transform parent { get { return parentT; } set { SetParent (value, true); } }
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
+		internal Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children[index]; }
-		public IEnumerator GetEnumerator () { return new List<Transform> (children).GetEnumerator (); }
-		public Transform Find (string path) {
-			Transform t = this;
-			foreach (string part in path.Split ('/')) {
-				t = t.children.Find (c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
-		public bool IsChildOf (Transform p) {
+		internal bool IsChildOf (Transform p) {
 			for (Transform t = this; t != null; t = t.parentT) if (t == p) return true;
 			return false;
 		}
@@ -74,15 +63,12 @@ namespace UnityEngine {
 			if (!was && now) Runtime.Activate (go);
 			else if (was && !now) Runtime.Deactivate (go);
 		}
-		public int GetSiblingIndex () { return parentT == null ? 0 : parentT.children.IndexOf (this); }
 		public void SetSiblingIndex (int index) {
 			if (parentT == null) return;
 			List<Transform> list = parentT.children;
 			list.Remove (this);
 			list.Insert (Math.Max (0, Math.Min (index, list.Count)), this);
 		}
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
 	}
 
 	public sealed class RectTransform : Transform {

@@ -18,7 +18,6 @@ namespace UnityEngine {
 
 	public sealed class CanvasGroup : Behaviour {
 		public float alpha = 1f;
-		public bool interactable = true;
 	}
 }
 
@@ -41,13 +40,10 @@ namespace UnityEngine.UI {
 		public Text () { color = new Color (0.196f, 0.196f, 0.196f); }
 	}
 
-	public class Button : Behaviour {
-		public bool interactable = true;
-	}
+	public class Button : Behaviour { }
 
 	public class ScrollRect : Behaviour {
 		public bool vertical = true;
-		public bool horizontal = true;
 	}
 }
 

@@ -7,12 +7,8 @@ namespace UnityEngine {
 	public struct Vector2 {
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2 (0f, 0f); } }
-		public static Vector2 one { get { return new Vector2 (1f, 1f); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
-		public float magnitude { get { return (float) Math.Sqrt (sqrMagnitude); } }
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
 		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
@@ -32,13 +28,10 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3 (float x, float y) : this (x, y, 0f) { }
-		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public float magnitude { get { return (float) Math.Sqrt (sqrMagnitude); } }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -56,12 +49,6 @@ namespace UnityEngine {
 		public float x, y, z, w;
 		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion (0f, 0f, 0f, 1f); } }
-		public static Quaternion Euler (float ex, float ey, float ez) {
-			double r = Math.PI / 360.0;
-			double cx = Math.Cos (ex * r), sx = Math.Sin (ex * r), cy = Math.Cos (ey * r), sy = Math.Sin (ey * r), cz = Math.Cos (ez * r), sz = Math.Sin (ez * r);
-			return new Quaternion ((float) (sx * cy * cz + cx * sy * sz), (float) (cx * sy * cz - sx * cy * sz),
-				(float) (cx * cy * sz - sx * sy * cz), (float) (cx * cy * cz + sx * sy * sz));
-		}
 		public static Quaternion Inverse (Quaternion q) {
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 			return new Quaternion (-q.x / n, -q.y / n, -q.z / n, q.w / n);
@@ -80,11 +67,7 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public Vector2 position { get { return new Vector2 (x, y); } }
-		public Vector2 size { get { return new Vector2 (width, height); } }
 		public Vector2 center { get { return new Vector2 (x + width / 2f, y + height / 2f); } }
-		public Vector2 min { get { return new Vector2 (x, y); } }
-		public Vector2 max { get { return new Vector2 (x + width, y + height); } }
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 
@@ -93,12 +76,8 @@ namespace UnityEngine {
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color (float r, float g, float b) : this (r, g, b, 1f) { }
 		public static Color white { get { return new Color (1f, 1f, 1f); } }
-		public static Color black { get { return new Color (0f, 0f, 0f); } }
 		public static Color red { get { return new Color (1f, 0f, 0f); } }
 		public static Color green { get { return new Color (0f, 1f, 0f); } }
-		public static Color blue { get { return new Color (0f, 0f, 1f); } }
-		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color (0f, 0f, 0f, 0f); } }
 		public static bool operator == (Color p, Color q) { return p.r == q.r && p.g == q.g && p.b == q.b && p.a == q.a; }
 		public static bool operator != (Color p, Color q) { return !(p == q); }
 		public override bool Equals (object o) { return o is Color c && this == c; }
@@ -118,25 +97,14 @@ namespace UnityEngine {
 		}
 		static int Byte (float f) { return Mathf.RoundToInt (Mathf.Clamp01 (f) * 255f); }
 		public static string ToHtmlStringRGB (Color c) { return string.Format ("{0:X2}{1:X2}{2:X2}", Byte (c.r), Byte (c.g), Byte (c.b)); }
-		public static string ToHtmlStringRGBA (Color c) { return ToHtmlStringRGB (c) + Byte (c.a).ToString ("X2"); }
 	}
 
 	public static class Mathf {
-		public const float PI = (float) Math.PI;
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 		public static float LerpUnclamped (float a, float b, float t) { return a + (b - a) * t; }
-		public static float Abs (float v) { return Math.Abs (v); }
-		public static int Abs (int v) { return Math.Abs (v); }
-		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static int RoundToInt (float f) { return (int) Math.Round (f, MidpointRounding.ToEven); }
-		public static int FloorToInt (float f) { return (int) Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int) Math.Ceiling (f); }
-		public static bool Approximately (float a, float b) { return Math.Abs (b - a) < Math.Max (1e-6f * Math.Max (Math.Abs (a), Math.Abs (b)), 1.1e-44f * 8f); }
 	}
 }

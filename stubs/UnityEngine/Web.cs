@@ -15,14 +15,13 @@ namespace UnityEngine {
 		public void AddField (string fieldName, int i) { AddField (fieldName, i.ToString ()); }
 	}
 
-	public sealed class WWW : CustomYieldInstruction, IDisposable {
+	public sealed class WWW : CustomYieldInstruction {
 		static readonly HttpClient client = new HttpClient ();
 		internal static List<WWW> inFlight = new List<WWW> ();
 		readonly Task<(byte[] body, string error)> task;
 
 		public WWW (string url) : this (url, null) { }
 		public WWW (string url, WWWForm form) {
-			this.url = url;
 			if (url.StartsWith ("file://")) task = Task.FromResult (ReadFile (url));
 			else {
 				task = Fetch (url, form);
@@ -55,7 +54,6 @@ namespace UnityEngine {
 			inFlight.RemoveAll (w => w.task.IsCompleted);
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public byte[] bytes { get { return task.Result.body; } }
@@ -75,13 +73,12 @@ namespace UnityEngine {
 			}
 		}
 		static int BigEndian (byte[] b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
-		public void Dispose () { }
 	}
 
 	public class Texture : Object {
 		internal int w, h;
-		public virtual int width { get { return w; } set { w = value; } }
-		public virtual int height { get { return h; } set { h = value; } }
+		public int width { get { return w; } }
+		public int height { get { return h; } }
 	}
 
 	public sealed class Texture2D : Texture {
@@ -90,15 +87,10 @@ namespace UnityEngine {
 
 	public sealed class Sprite : Object {
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) {
-			return new Sprite { texture = texture, rect = rect, pivot = pivot };
-		}
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
 	}
 
 	public class TextAsset : Object {
-		public TextAsset (string text) { bytes = Encoding.UTF8.GetBytes (text ?? ""); }
 		internal TextAsset (byte[] bytes) { this.bytes = bytes; }
 		public byte[] bytes { get; private set; }
 		public string text { get { return new StreamReader (new MemoryStream (bytes), Encoding.UTF8).ReadToEnd (); } }
