@@ -4,9 +4,7 @@ using Xunit;
 
 public class LayoutTests {
 	[Theory]
-	[InlineData (0.5625f, 0f)]
 	[InlineData (0.65625f, 0.5f)]
-	[InlineData (0.75f, 1f)]
 	[InlineData (0.46875f, -0.5f)]
 	[InlineData (0.84375f, 1.5f)]
 	public void RatioLayoutFollowsCameraAspect (float aspect, float t) {

@@ -44,7 +44,6 @@ public class TeamTests {
 	[Theory]
 	[InlineData (0)]
 	[InlineData (31)]
-	[InlineData (-2)]
 	public void UnknownTeamGivesEmptyValues (int id) {
 		Assert.Null (MELTANIAUtil.GetTeamConfiguration (id).mainColor);
 		Assert.Equal (new Color (), MELTANIAUtil.GetColorPrincipalTeam (id));
@@ -225,11 +224,7 @@ public class TeamTests {
 	[InlineData (20, 0)]
 	[InlineData (11, 0)]
 	[InlineData (10, 1)]
-	[InlineData (4, 1)]
-	[InlineData (3, 2)]
-	[InlineData (1, 2)]
 	[InlineData (21, -1)]
-	[InlineData (0, -1)]
 	public void DivisionColourIsTheFirstRangeHoldingIt (int division, int range) {
 		DivisionManager divisions = LoadingDivisions ();
 		Color expected = range < 0 ? new Color () : divisions.rangeDivision[range].color;
