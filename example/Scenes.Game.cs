@@ -49,15 +49,7 @@ public static partial class Scenes {
 		}
 		board.cellList = cells.ToArray ();
 
-		CardUI card = Prefab<CardUI> ("Card");
-		card.txTop = Txt ("Top", card.transform);
-		card.txBottom = Txt ("Bottom", card.transform);
-		card.txLeft = Txt ("Left", card.transform);
-		card.txRight = Txt ("Right", card.transform);
-		card.txNombre = Txt ("Name", card.transform);
-		card.cara = Add<RawImage> ("Face", card.transform);
-		card.dorso = Obj ("Back", card.transform);
-		game.cardPrefab = card;
+		game.cardPrefab = CardView (Prefab<CardUI> ("Card"));
 		game.userHand = Obj ("UserHand").transform;
 		game.remoteHand = Obj ("RemoteHand").transform;
 		game.cardPlayedSound = game.gameObject.AddComponent<AudioSource> ();

@@ -50,7 +50,7 @@ public static partial class Scenes {
 		o.goRewardsFull = Obj ("RewardsFull", m);
 		o.goRewardsHalf = Obj ("RewardsHalf", m);
 		o.txRewardText = Txt ("RewardText", m);
-		o.cartaRecompensa = RewardCard (o.goRewardsFull.transform);
+		o.cartaRecompensa = CardView (Add<CardUI> ("Carta", o.goRewardsFull.transform));
 
 		o.ReemplazarBlock = Obj ("ReemplazarBlock", t);
 		Transform r = o.ReemplazarBlock.transform;
@@ -63,7 +63,7 @@ public static partial class Scenes {
 		o.goRewardsFullRecoger = Obj ("RewardsFull", g);
 		o.goRewardsHalfRecoger = Obj ("RewardsHalf", g);
 		o.txRewardTextRecoger = Txt ("RewardText", g);
-		o.cartaRecompensaRecoger = RewardCard (o.goRewardsFullRecoger.transform);
+		o.cartaRecompensaRecoger = CardView (Add<CardUI> ("Carta", o.goRewardsFullRecoger.transform));
 	}
 
 	static ItemListadoMisiones MissionRow (string name, Transform parent) {
@@ -78,18 +78,5 @@ public static partial class Scenes {
 		row.tickCompletado = Obj ("Tick", t);
 		row.flechaSeleccion = Obj ("Flecha", t);
 		return row;
-	}
-
-	static CardUI RewardCard (Transform parent) {
-		CardUI card = Add<CardUI> ("Carta", parent);
-		Transform t = card.transform;
-		card.txTop = Txt ("Top", t);
-		card.txBottom = Txt ("Bottom", t);
-		card.txLeft = Txt ("Left", t);
-		card.txRight = Txt ("Right", t);
-		card.txNombre = Txt ("Nombre", t);
-		card.cara = Add<RawImage> ("Cara", t);
-		card.dorso = Obj ("Dorso", t, false);
-		return card;
 	}
 }

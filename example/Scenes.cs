@@ -35,6 +35,18 @@ public static partial class Scenes {
 
 	static Image Img (string name, Transform parent, bool active = true) { return Add<Image> (name, parent, active); }
 
+	static CardUI CardView (CardUI card) {
+		Transform t = card.transform;
+		card.txTop = Txt ("Top", t);
+		card.txBottom = Txt ("Bottom", t);
+		card.txLeft = Txt ("Left", t);
+		card.txRight = Txt ("Right", t);
+		card.txNombre = Txt ("Nombre", t);
+		card.cara = Add<RawImage> ("Cara", t);
+		card.dorso = Obj ("Dorso", t, false);
+		return card;
+	}
+
 	static Camera MainCamera (float aspect = 9f / 16f) {
 		Camera c = Add<Camera> ("Main Camera");
 		c.aspect = aspect;
