@@ -16,6 +16,8 @@ public static partial class Scenes {
 		collection.filaPrefab = Prefab<Text> ("Fila");
 
 		Add<DailyRewardsHomeButton> ("DailyRewardsButton", canvas);
+		// The friends button's animation ends in the GoFriends event.
+		Add<AnimationEvent> ("FriendsButton", canvas);
 		DailyRewardOverlay (canvas);
 	}
 

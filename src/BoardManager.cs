@@ -190,7 +190,7 @@ public class BoardManager : MonoBehaviour {
 		}
 
 		pt.ExpansiveWave ();
-		ChangeBoardTurnBorder (someoneWon);
+		ChangeBoardTurnBorder (homeTurn, someoneWon);
 
 		// Only plays made while it is not the remote player's turn are forwarded to the game
 		// manager, so a received remote play is not echoed back.

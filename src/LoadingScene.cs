@@ -25,6 +25,7 @@ public class LoadingScene : MonoBehaviour {
 		Debug.Log("Logged in: user " + User.instance.id + ", " + User.instance.coins + " coins, league " + User.instance.league);
 		User.instance.dailyRewardsData = new DailyRewardsManager(response["DailyRewards"]);
 		Config.Init(response["Config"]);
+		PushServiceManager.instance.LocalPushesSchedeule();
 		Debug.Log("Configuration applied: win " + Config.coinsWin + " coins, draw " + Config.coinsDraw + ", flip " + Config.coinsFlip);
 		AnalyticsPRINOTRA.userID();
 		PhotonManager.instance.Init();

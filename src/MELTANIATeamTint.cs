@@ -22,8 +22,6 @@ public class MELTANIATeamTint : MonoBehaviour
 		Image img = GetComponent<Image> ();
 		if (img != null) {
 			int teamID = User.instance.GetFranchiseID();
-			//sobreescritura por si no se han seteado los tint
-			teamID = 5; //cleveland hasta que el server mande el team... ya que hay que poner el nombre en la camiseta en el watch de casa
 			if(teamID == 0)
 				return;
 
@@ -36,7 +34,7 @@ public class MELTANIATeamTint : MonoBehaviour
 			Color color;
 			float alpha;
 			if(teamsConfig.Count > 0){
-				// teamsConfig is indexed from 1 and must have an entry for team 5.
+				// teamsConfig is indexed from 1 and must have an entry for the user's team.
 				MELTANIATeamTintConfig config = teamsConfig [teamID - 1];
 				color = config.colorPrincipal ? MELTANIAUtil.GetColorPrincipalTeam(teamID, false) : MELTANIAUtil.GetColorSecundarioTeam(teamID, inMatch);
 				alpha = config.transparency;

@@ -76,6 +76,7 @@ public class Services : MonoBehaviour {
 		User.instance.idFB = response["User"]["idFB"].Value;
 		User.instance.name = response["User"]["name"].Value;
 		FacebookFacade.instance.EventFinished(FacebookFacade.Events.DoServerLogin, true);
+		FacebookFacade.GetFriends();
 	}
 
 	public void StoreDeviceToken (string token) {

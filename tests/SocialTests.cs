@@ -27,7 +27,7 @@ public class SocialTests {
 	}
 
 	static FriendManager OpenFriends () {
-		new GameObject ("Boton").AddComponent<AnimationEvent> ().GoFriends ();
+		UnityEngine.Object.FindObjectOfType<AnimationEvent> ().GoFriends ();
 		Assert.True (EngineHost.RunUntil (() => FriendManager.instance != null && FriendManager.instance.objetosAmigos.Count > 0, 5f));
 		EngineHost.RunFor (5.5f);
 		return FriendManager.instance;
@@ -58,6 +58,8 @@ public class SocialTests {
 		Assert.Equal ("Ana", FacebookFacade.userFBName);
 		Assert.Equal ("ana@example.com", server.user.email);
 		Assert.Contains (server.requests, r => r.command == command);
+		EngineHost.RunFor (1f);
+		Assert.Equal (3, OpenFriends ().objetosAmigos.Count);
 	}
 
 	[Fact]
@@ -242,7 +244,6 @@ public class SocialTests {
 		Assert.Equal (token, User.instance.deviceToken);
 		Assert.True (EngineHost.RunUntil (() => server.user.deviceToken == token, 1f));
 
-		PushServiceManager.instance.LocalPushesSchedeule ();
 		var texts = NPBinding.NotificationService.ScheduledNotifications.Select (n => n.AlertBody).ToList ();
 		Assert.Equal (14, texts.Count);
 		Assert.Contains ("Your rivals are playing. Don't fall behind!", texts);
@@ -257,7 +258,6 @@ public class SocialTests {
 		server.user.registerDate = ServerClock.Now - 6 * 3600;
 		server.user.freeTournament = freeTournament;
 		TestGame.Login ();
-		PushServiceManager.instance.LocalPushesSchedeule ();
 		CrossPlatformNotification first = NPBinding.NotificationService.ScheduledNotifications.Single (n => n.AlertBody == text);
 		Assert.InRange ((first.FireDate - DateTime.Now).TotalHours, 17.9, 18.1);
 	}
@@ -267,7 +267,6 @@ public class SocialTests {
 		GameServerHost server = TestGame.Reset ();
 		server.config["config_localPushes_general"] = 0;
 		TestGame.Login ();
-		PushServiceManager.instance.LocalPushesSchedeule ();
 		Assert.Empty (NPBinding.NotificationService.ScheduledNotifications);
 		Assert.DoesNotContain (server.requests, r => r.command == "storeDeviceToken");
 	}

@@ -127,7 +127,7 @@ public class TeamTests {
 		TestGame.Reset ();
 		Ui<DivisionManager> ("Divisions");
 		User user = Ui<User> ("User");
-		user.team = 5;
+		user.team = 7;
 		user.league = league;
 		return user;
 	}
@@ -152,14 +152,14 @@ public class TeamTests {
 		MELTANIATeamTint secondary = Tint (false, 0.5f);
 		MELTANIATeamTint secondaryInMatch = Tint (false, 1f, true);
 		MELTANIATeamTint perTeam = Tint (false, 1f);
-		for (int i = 0; i < 30; i++) perTeam.teamsConfig.Add (new MELTANIATeamTint.MELTANIATeamTintConfig { colorPrincipal = i == 4, transparency = 0.25f });
+		for (int i = 0; i < 30; i++) perTeam.teamsConfig.Add (new MELTANIATeamTint.MELTANIATeamTintConfig { colorPrincipal = i == 6, transparency = 0.25f });
 		MELTANIATeamTextSecundarioTint text = TextTint ();
 		EngineHost.Frame ();
 
-		Assert.Equal (Hex ("#231f20", 0.5f), secondary.GetComponent<Image> ().color);
-		Assert.Equal (Hex ("#bb9753"), secondaryInMatch.GetComponent<Image> ().color);
-		Assert.Equal (Hex ("#ce1141", 0.25f), perTeam.GetComponent<Image> ().color);
-		Assert.Equal (Hex ("#2f2f2f"), text.GetComponent<Text> ().color);
+		Assert.Equal (Hex ("#002D62", 0.5f), secondary.GetComponent<Image> ().color);
+		Assert.Equal (Hex ("#fdb827"), secondaryInMatch.GetComponent<Image> ().color);
+		Assert.Equal (Hex ("#fdbb30", 0.25f), perTeam.GetComponent<Image> ().color);
+		Assert.Equal (Hex ("#ffffff"), text.GetComponent<Text> ().color);
 	}
 
 	[Fact]
