@@ -136,6 +136,8 @@ public class GameManager : MonoBehaviour {
 		} else if (league <= config.bonusMatchData.minDivision && Random.value < config.bonusMatchData.probability) {
 			specialRule = SpecialRule.BONUS_MATCH;
 			board.celdasReglasEspeciales.SetupBonusMatch (null);
+		} else if (league <= config.fastMatchData.minDivision && Random.value < config.fastMatchData.probability) {
+			specialRule = SpecialRule.FAST_MATCH;
 		}
 	}
 
@@ -187,9 +189,7 @@ public class GameManager : MonoBehaviour {
 			AnalyticsPRINOTRA.Event_Begin_Game_with_bot ();
 		}
 
-		if (turn is BotPlayer) {
-			StartCoroutine (BotTurn ());
-		}
+		BeginTurn ();
 		board.PlayPendingCards ();
 	}
 
@@ -231,8 +231,26 @@ public class GameManager : MonoBehaviour {
 
 	public void EndTurn () {
 		turn = turn == userPlayer ? remotePlayer : userPlayer;
+		BeginTurn ();
+	}
+
+	void BeginTurn () {
 		if (turn is BotPlayer) {
 			StartCoroutine (BotTurn ());
+		} else if (turn == userPlayer && specialRule == SpecialRule.FAST_MATCH) {
+			StartCoroutine (FastMatchTurn (movements));
+		}
+	}
+
+	/// <summary>
+	/// When the user's fast-match turn runs out with no play made, the user's first card is played
+	/// on the cell the AI suggests.
+	/// </summary>
+	IEnumerator FastMatchTurn (int movement) {
+		yield return new WaitForSeconds (Config.specialMatchConfig.fastMatchTurnTime);
+		if (IsPlayerTurn (userPlayer) && movements == movement) {
+			CardUI card = userPlayer.hand [0];
+			board.PlayCard (card, new BotAI ().choosePlayForUser (card));
 		}
 	}
 

@@ -118,8 +118,8 @@ public class MatchTests {
 	}
 
 	[Fact]
-	public void CourtLogoAndBorderFollowTheStartingTeamAndTheBorderTogglesOnEachPlay () {
-		TestGame.Reset ();
+	public void CourtLogoAndBorderFollowTheStartingTeam () {
+		SpecialRuleConfig (TestGame.Reset (), "fast_match", 0);
 		TestGame.Login ();
 		StartBotMatch ();
 		int home = gm.userPlayer.GetTeamID (), away = gm.remotePlayer.GetTeamID ();
@@ -130,12 +130,24 @@ public class MatchTests {
 		Assert.Equal (CourtColor (MELTANIAUtil.GetTeamConfiguration (starting)), board.mainCourt.color);
 		Assert.Same (board.teamLogoAdapter.logos[starting - 1], board.teamLogoAdapter.GetComponent<UnityEngine.UI.Image> ().sprite);
 		Assert.Equal (userStarts ? homeColor : awayColor, board.turnBoardBorder.color);
+	}
 
-		Assert.True (EngineHost.RunUntil (() => gm.IsPlayerTurn (gm.userPlayer), 2f));
-		Color before = board.turnBoardBorder.color;
-		Cell free = board.GetFirstEmptyCell ();
-		Assert.True (UserPlays (free.row, free.column));
-		Assert.Equal (before == homeColor ? awayColor : homeColor, board.turnBoardBorder.color);
+	[Fact]
+	public void BorderTogglesAtOnceOrAfterTheCaptures () {
+		FriendMatch (1, 4);
+		Color home = board.turnBoardBorder.color;
+		Assert.True (UserPlays (1, 0));
+		Color away = board.turnBoardBorder.color;
+		Assert.NotEqual (home, away);
+		FriendPlays (4, 1, 1);
+		Assert.Equal (home, board.turnBoardBorder.color);
+
+		Assert.True (UserPlays (0, 1));
+		Assert.Same (gm.userPlayer, Owner (1, 1));
+		EngineHost.RunFor (1.6f);
+		Assert.Equal (home, board.turnBoardBorder.color);
+		EngineHost.RunFor (0.2f);
+		Assert.Equal (away, board.turnBoardBorder.color);
 	}
 
 	[Theory]
@@ -162,6 +174,7 @@ public class MatchTests {
 		server.user.league = league;
 		SpecialRuleConfig (server, "block_match", block);
 		SpecialRuleConfig (server, "bonus_match", bonus);
+		SpecialRuleConfig (server, "fast_match", 0);
 		TestGame.Login ();
 		StartBotMatch ();
 		Assert.Equal (rule, gm.specialRule);
@@ -178,6 +191,30 @@ public class MatchTests {
 			Assert.True ((rule == SpecialRule.BLOCK_MATCH ? board.blockMatchCenter : board.bonusMatchCenter).activeSelf);
 			Assert.Equal (CourtColor (MELTANIAUtil.GetSpecialMatchCourtColors (rule)), board.mainCourt.color);
 		}
+	}
+
+	[Fact]
+	public void FastMatchPlaysForTheUserWhenTheTurnTimeRunsOut () {
+		SpecialRuleConfig (TestGame.Reset (), "fast_match", 1);
+		TestGame.Login ();
+		StartBotMatch ();
+		Assert.Equal (SpecialRule.FAST_MATCH, gm.specialRule);
+		Assert.True (board.fastMatchCenter.activeSelf);
+		Assert.True (EngineHost.RunUntil (() => gm.IsPlayerTurn (gm.userPlayer), 2f));
+		CardUI card = gm.userPlayer.hand[0];
+		Cell cell = new BotAI ().choosePlayForUser (card);
+		EngineHost.RunFor (11.9f);
+		Assert.Null (cell.getPlayerToken ());
+		EngineHost.RunFor (0.2f);
+		Assert.Same (card.getCardData (), cell.getPlayerToken ().getData ());
+		Assert.True (gm.IsPlayerTurn (gm.remotePlayer));
+
+		// A play in time stops the turn's timer: the bot has played and the next timer has not run out.
+		Assert.True (EngineHost.RunUntil (() => gm.IsPlayerTurn (gm.userPlayer), 2f));
+		Cell free = board.GetFirstEmptyCell ();
+		Assert.True (UserPlays (free.row, free.column));
+		EngineHost.RunFor (12.5f);
+		Assert.Equal (4, gm.userPlayer.hand.Count);
 	}
 
 	[Theory]
