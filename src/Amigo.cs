@@ -33,6 +33,7 @@ public class Amigo : MonoBehaviour {
 	private int status;
 	private int division;
 	private CanvasGroup canvasGroup;
+	private Coroutine transport;
 
 	/// <summary>
 	/// The row starts fully transparent and fades to opaque over one second.
@@ -79,10 +80,9 @@ public class Amigo : MonoBehaviour {
 		matchLaunch = true;
 		this.retar.gameObject.SetActive (false);
 		this.retado = true;
-		// A string-based StopCoroutine only stops coroutines that were started by name, so the one
-		// started below is not stopped by this call.
-		StopCoroutine ("TransportButtonTo");
-		StartCoroutine(TransportButtonTo(referencia.transform, ActiveCancelButton));
+		if (transport != null)
+			StopCoroutine (transport);
+		transport = StartCoroutine(TransportButtonTo(referencia.transform, ActiveCancelButton));
 		// The challenge cancels itself after 30 seconds unless CancelarReto runs first and cancels
 		// this Invoke.
 		Invoke ("TimeOutReto", 30.0f);
@@ -114,10 +114,11 @@ public class Amigo : MonoBehaviour {
 			FriendManager.instance.DesactivarReto(ID, false);
 			FriendRequestManager.GetInstance ().CancelRequest ();
 			this.retado = false;
-			StopCoroutine ("TransportButtonTo");
+			if (transport != null)
+				StopCoroutine (transport);
 			matchLaunch = false;
 		}
-		StartCoroutine (TransportButtonTo (this.referenciaPaTras.transform, null));
+		transport = StartCoroutine (TransportButtonTo (this.referenciaPaTras.transform, null));
 	}
 
 	private void ActiveCancelButton(){
@@ -169,9 +170,7 @@ public class Amigo : MonoBehaviour {
 
 		if (!string.IsNullOrEmpty(friend.img)) {
 			StartCoroutine (LoadPictureEnumerator (friend.img, delegate (Texture2D pictureTexture) {
-				// The sprite rect is fixed at 128x128, so the downloaded picture must be at least
-				// that size.
-				this.foto.sprite = Sprite.Create(pictureTexture, new Rect(0, 0, 128, 128), new Vector2(0, 0));
+				this.foto.sprite = Sprite.Create(pictureTexture, new Rect(0, 0, pictureTexture.width, pictureTexture.height), new Vector2(0, 0));
 			}));
 		}
 			
@@ -181,7 +180,8 @@ public class Amigo : MonoBehaviour {
 	private IEnumerator LoadPictureEnumerator( string url, LoadPictureCallback callback ) {
 		WWW www = new WWW( url );
 		yield return www;
-		callback(www.texture);
+		if (string.IsNullOrEmpty(www.error))
+			callback(www.texture);
 	}
 
 	public void SetPosition(Transform reference){
@@ -222,12 +222,11 @@ public class Amigo : MonoBehaviour {
 
 	private IEnumerator FadeTo (float aValue, float aTime) {
 		float alpha = canvasGroup.alpha;
-		// t goes from 0 towards 1 in steps of deltaTime/aTime and stops before reaching 1, so the
-		// last frame can end short of aValue.
 		for (float t=0.0f;t < 1.0f;t+=Time.deltaTime/aTime) {
 			canvasGroup.alpha = Mathf.Lerp(alpha,aValue,t);
 			yield return null;
 		}
+		canvasGroup.alpha = aValue;
 	}
 
 

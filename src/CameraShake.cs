@@ -9,6 +9,11 @@ public class CameraShake : MonoBehaviour
 	public float magnitudeScale = 1.0f;
 
 	private float magnitude = 0.1f;
+	private Vector3 originalCamPos;
+
+	void Start () {
+		originalCamPos = c.transform.localPosition;
+	}
 	
 	/// <summary>
 	/// Rarity 1 disables shaking; values outside 1–4 keep the magnitude and duration of the
@@ -42,7 +47,6 @@ public class CameraShake : MonoBehaviour
 		// The delay lines the shake up with the play animation.
 		yield return new WaitForSeconds (0.42f);
 		float elapsed = 0.0f;
-		Vector3 originalCamPos = c.transform.localPosition;
 		while (elapsed < duration) {
 			elapsed += Time.deltaTime;          
 			float percentComplete = elapsed / duration;         

@@ -24,10 +24,11 @@ public class CollectionServices{
 		
 		string family = "Coleccion";
 		string command = "destroyCard";
-		// Kept so DestroyCardCB knows which card to decrement, and a second sale before the first
-		// reply overwrites it.
-		cardIDSell = cardID;
-		Services.instance.GetService(family, command, f, DestroyCardCB);
+		// Set when this sale's reply arrives, so DestroyCardCB decrements the card that was sold.
+		Services.instance.GetService(family, command, f, response => {
+			cardIDSell = cardID;
+			DestroyCardCB(response);
+		});
 	}
 	public void DestroyRepeatedCards()
 	{

@@ -280,6 +280,7 @@ public class DailyRewardOverlayController : MonoBehaviour {
             ServicesDailyRewards.GetData();
             UIOverlayManager.CreateTimedSpinner(0f); 
             this.HideBlocks();
+            this.currentSection = Sections.None;
         }
     }
 

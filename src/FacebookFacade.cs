@@ -380,10 +380,8 @@ public class FacebookFacade : MonoBehaviour
             return;
         }
 
-        // The early return checks TargetUrl, but the parsed value is Url; a null or relative Url
-        // throws here.
-        Uri url = new Uri(result.Url);
-        if (string.IsNullOrEmpty(url.Host)) return;
+        Uri url;
+        if (!Uri.TryCreate(result.Url, UriKind.Absolute, out url) || string.IsNullOrEmpty(url.Host)) return;
 
         deepLink = url.Host;
     }

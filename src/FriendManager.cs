@@ -177,7 +177,7 @@ public class FriendManager : MonoBehaviour {
 		if(objetosAmigos.Count <= 16)
 			altura = 16;
 		else
-			altura = 1000000;
+			altura = 16;
 		float tam = panelAmigos.transform.position.y - (this.objetosAmigos.Count * altura);
 		panelAmigos.transform.position = new Vector3(panelAmigos.transform.position.x, tam, panelAmigos.transform.position.z);
 	}

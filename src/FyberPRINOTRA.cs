@@ -62,8 +62,8 @@ public class FyberPRINOTRA : MonoBehaviour
                 break;
         }
 
-        // The callback runs for any finished ad and is then cleared so it runs only once.
-        if(callback != null)
+        // The callback runs only for an ad watched to the end, and is then cleared so it runs only once.
+        if(callback != null && result.Status == AdStatus.OK)
         {
             callback();
         }

@@ -97,6 +97,14 @@ public class PhotonManager : MonoBehaviour
             PhotonNetwork.Disconnect();
         isInitialized = true;
 
+        StartCoroutine(ConnectWhenDisconnected());
+    }
+
+    System.Collections.IEnumerator ConnectWhenDisconnected()
+    {
+        // Disconnect finishes on a later frame.
+        while (PhotonNetwork.connectionState == ConnectionState.Disconnecting)
+            yield return null;
         Connect();
     }
     

@@ -34,10 +34,10 @@ public class PushServiceManager : MonoBehaviour
         // Check
         if (instance != null)
         {
-            // A second manager evicts the older one, and the newest instance becomes the
-            // singleton.
+            // The first manager stays the singleton and the newer one is deleted.
             Debug.LogError("PushServiceManager is \"Don't destroy\" !! Any instance outside from Loading scene must be deleted");
-            Destroy(instance.gameObject);
+            Destroy(gameObject);
+            return;
         }
 
         instance = this;
@@ -56,24 +56,23 @@ public class PushServiceManager : MonoBehaviour
 
         localPushes_general = true;
 
-        // int.Parse throws on a missing or non-numeric value, which stops the method before the
-        // remaining flags and the registration below. Flags are only ever set true here, never
-        // reset.
-        if (int.Parse(data["config_localPushes_1"].Value) > 0) localPushes_1 = true;
-        if (int.Parse(data["config_localPushes_2"].Value) > 0) localPushes_2 = true;
-        if (int.Parse(data["config_localPushes_3"].Value) > 0) localPushes_3 = true;
-        if (int.Parse(data["config_localPushes_4"].Value) > 0) localPushes_4 = true;
-        if (int.Parse(data["config_localPushes_5"].Value) > 0) localPushes_5 = true;
-        if (int.Parse(data["config_localPushes_6"].Value) > 0) localPushes_6 = true;
-        if (int.Parse(data["config_localPushes_7"].Value) > 0) localPushes_7 = true;
-        if (int.Parse(data["config_localPushes_8"].Value) > 0) localPushes_8 = true;
-        if (int.Parse(data["config_localPushes_9"].Value) > 0) localPushes_9 = true;
-        if (int.Parse(data["config_localPushes_10"].Value) > 0) localPushes_10 = true;
-        if (int.Parse(data["config_localPushes_11"].Value) > 0) localPushes_11 = true;
-        if (int.Parse(data["config_localPushes_12"].Value) > 0) localPushes_12 = true;
-        if (int.Parse(data["config_localPushes_13"].Value) > 0) localPushes_13 = true;
-        if (int.Parse(data["config_localPushes_14"].Value) > 0) localPushes_14 = true;
-        if (int.Parse(data["config_localPushes_15"].Value) > 0) localPushes_15 = true;
+        // A missing or non-numeric value leaves that flag off. Flags are only ever set true here,
+        // never reset.
+        if (data["config_localPushes_1"].AsInt > 0) localPushes_1 = true;
+        if (data["config_localPushes_2"].AsInt > 0) localPushes_2 = true;
+        if (data["config_localPushes_3"].AsInt > 0) localPushes_3 = true;
+        if (data["config_localPushes_4"].AsInt > 0) localPushes_4 = true;
+        if (data["config_localPushes_5"].AsInt > 0) localPushes_5 = true;
+        if (data["config_localPushes_6"].AsInt > 0) localPushes_6 = true;
+        if (data["config_localPushes_7"].AsInt > 0) localPushes_7 = true;
+        if (data["config_localPushes_8"].AsInt > 0) localPushes_8 = true;
+        if (data["config_localPushes_9"].AsInt > 0) localPushes_9 = true;
+        if (data["config_localPushes_10"].AsInt > 0) localPushes_10 = true;
+        if (data["config_localPushes_11"].AsInt > 0) localPushes_11 = true;
+        if (data["config_localPushes_12"].AsInt > 0) localPushes_12 = true;
+        if (data["config_localPushes_13"].AsInt > 0) localPushes_13 = true;
+        if (data["config_localPushes_14"].AsInt > 0) localPushes_14 = true;
+        if (data["config_localPushes_15"].AsInt > 0) localPushes_15 = true;
 
 
         // Clear any other old schedued notifications
@@ -115,7 +114,7 @@ public class PushServiceManager : MonoBehaviour
     
     private void DidReceiveRemoteNotificationEvent(CrossPlatformNotification _notification)
     {
-        if (_notification.UserInfo == null)
+        if (_notification.UserInfo == null || _notification.UserInfo["type"] == null)
         {
             return;
         }

@@ -64,6 +64,7 @@ public class UIOverlayHasSidoRetado : MonoBehaviour
 			Color imageColor = divisionManager.GetColor(division);
 			normalDivisionImage.color = imageColor;
 
+			divisionText.gameObject.SetActive(true);
 			divisionText.text = division.ToString();
 			divisionText.color = Color.white;
 		}

@@ -20,13 +20,14 @@ public class CollectionTests {
 		Assert.Contains (omar + " x3", Filas ());
 
 		CollectionServices.GetInstance ().DestroyCard (4);
-		Assert.True (EngineHost.RunUntil (() => User.instance.coins != 500, 5f));
-		Assert.Equal (505, User.instance.coins);
-		Assert.Equal ("505", UserHeaderInfo.instance.txCoins.text);
+		CollectionServices.GetInstance ().DestroyCard (7);
+		Assert.True (EngineHost.RunUntil (() => User.instance.coins == 510, 5f));
+		Assert.Equal ("510", UserHeaderInfo.instance.txCoins.text);
 		Assert.Contains (omar + " x2", Filas ());
+		Assert.Equal (1, User.instance.GetCard (7).copies);
 
 		CollectionServices.GetInstance ().DestroyRepeatedCards ();
-		Assert.True (EngineHost.RunUntil (() => User.instance.coins != 505, 5f));
+		Assert.True (EngineHost.RunUntil (() => User.instance.coins != 510, 5f));
 		Assert.Equal (server.user.coins, User.instance.coins);
 		Assert.True (User.instance.collection.All (c => c.copies == 1));
 		Assert.Contains (omar + " x1", Filas ());

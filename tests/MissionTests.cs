@@ -71,8 +71,10 @@ public class MissionTests {
 
 		server.nextDay = ServerClock.Now;
 		User.instance.dailyRewardsData.nextDay = DateTime.Now;
+		int asked = server.requests.Count (r => r.family == "DailyRewards" && r.command == "getData");
 		Assert.True (EngineHost.RunUntil (() => Overlay.MisionesBlock.activeInHierarchy, 5f));
 		Assert.Equal (3, User.instance.dailyRewardsData.missions.Count);
+		Assert.Equal (asked + 1, server.requests.Count (r => r.family == "DailyRewards" && r.command == "getData"));
 	}
 
 	[Fact]
@@ -124,6 +126,15 @@ public class MissionTests {
 		Assert.Equal (0, calls);
 		FyberPRINOTRA.instance.RequestVideo ();
 		FyberPRINOTRA.instance.ShowVideo (() => calls++);
+		FyberPRINOTRA.instance.ShowVideo (() => calls++);
+		Assert.Equal (1, calls);
+
+		Ad seen = null;
+		Action<Ad> keep = ad => seen = ad;
+		FyberCallback.AdAvailable += keep;
+		FyberPRINOTRA.instance.RequestVideo ();
+		FyberCallback.AdAvailable -= keep;
+		seen.Start ();
 		FyberPRINOTRA.instance.ShowVideo (() => calls++);
 		Assert.Equal (1, calls);
 	}

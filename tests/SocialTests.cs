@@ -9,7 +9,7 @@ using VoxelBusters.NativePlugins;
 using Xunit;
 
 public class SocialTests {
-	static GameServerHost Start (string linkedFB = "10001", bool session = true) {
+	static GameServerHost Start (string linkedFB = "10001", bool session = true, int more = 0) {
 		GameServerHost server = TestGame.Reset ();
 		server.user.idFB = linkedFB;
 		server.friendDivisions["7"] = 12;
@@ -20,6 +20,10 @@ public class SocialTests {
 		account.Friends.Add (("8", "Marta"));
 		account.Friends.Add (("9", "Pablo"));
 		account.Friends.Add (("6", "Nadie"));
+		for (int i = 0; i < more; i++) {
+			account.Friends.Add (((100 + i).ToString (), "Amiga"));
+			server.friendDivisions[(100 + i).ToString ()] = 4;
+		}
 		FB.SetAccount (account);
 		PhotonNetwork.SetUserOnline ("7");
 		TestGame.Login ();
@@ -107,6 +111,30 @@ public class SocialTests {
 
 		EngineHost.PressKey (KeyCode.Escape);
 		Assert.True (EngineHost.RunUntil (() => SceneManager.GetActiveScene ().name == "Home", 1f));
+	}
+
+	[Fact]
+	public void FriendsPanelMoves16UnitsDownPerFriend () {
+		Start (more: 14);
+		FriendManager fm = OpenFriends ();
+		Assert.Equal (17, fm.objetosAmigos.Count);
+		Assert.Equal (-17 * 16f, fm.panelAmigos.transform.position.y);
+	}
+
+	[Fact]
+	public void ChallengeCancelledAtOnceSlidesBackAndLetsTheRowScroll () {
+		Start ();
+		FriendManager fm = OpenFriends ();
+		Amigo row = Row ("7");
+		row.RetarAmigo ();
+		row.CancelarReto ();
+		EngineHost.RunFor (1f);
+		fm.contentPanel.transform.position += new Vector3 (0f, 100f, 0f);
+		EngineHost.RunFor (0.5f);
+		Transform botones = row.objetosADesplazar.transform;
+		Assert.Equal (row.transform.position.y, botones.position.y, 3);
+		Assert.Equal (row.referenciaPaTras.transform.position.x, botones.position.x, 0.25);
+		Assert.False (row.cancelar.activeSelf);
 	}
 
 	[Fact]
@@ -219,8 +247,7 @@ public class SocialTests {
 		EngineHost.RunFor (0.5f);
 		EngineHost.Pause (false);
 		Assert.Equal (!reconnects, PhotonNetwork.connected);
-		EngineHost.Frame ();
-		Assert.True (PhotonNetwork.connected);
+		Assert.True (EngineHost.RunUntil (() => PhotonNetwork.connected, 1f));
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ using UnityEngine;
 public delegate void EventCallback (byte eventCode, object content, int senderId);
 
 public static class PhotonNetwork {
-	enum State { Disconnected, Connecting, Master, Joining, InRoom, Leaving }
+	enum State { Disconnected, Connecting, Master, Joining, InRoom, Leaving, Disconnecting }
 
 	public class SentEvent {
 		public byte code;
@@ -38,7 +38,7 @@ public static class PhotonNetwork {
 	}
 
 	public static bool connected {
-		get { return state != State.Disconnected && state != State.Connecting; }
+		get { return state != State.Disconnected && state != State.Connecting && state != State.Disconnecting; }
 	}
 
 	public static bool connectedAndReady {
@@ -49,6 +49,8 @@ public static class PhotonNetwork {
 		get {
 			if (state == State.Disconnected)
 				return ConnectionState.Disconnected;
+			if (state == State.Disconnecting)
+				return ConnectionState.Disconnecting;
 			return state == State.Connecting ? ConnectionState.Connecting : ConnectionState.Connected;
 		}
 	}
@@ -85,7 +87,8 @@ public static class PhotonNetwork {
 	public static void Disconnect () {
 		LeaveCurrentRoom ();
 		incoming.Clear ();
-		state = State.Disconnected;
+		state = State.Disconnecting;
+		incoming.Enqueue (delegate { state = State.Disconnected; });
 	}
 
 	public static bool CreateRoom (string roomName, RoomOptions roomOptions, TypedLobby typedLobby) {

@@ -5,7 +5,8 @@ using ExitGames.Client.Photon;
 public enum ConnectionState {
 	Disconnected,
 	Connecting,
-	Connected
+	Connected,
+	Disconnecting
 }
 
 public enum CloudRegionCode {

@@ -141,6 +141,7 @@ namespace UnityEngine {
 			return Runtime.StartCoroutine (this, e, methodName);
 		}
 		public void StopCoroutine (string methodName) { Runtime.StopCoroutines (this, c => c.methodName == methodName); }
+		public void StopCoroutine (Coroutine routine) { Runtime.StopCoroutines (this, c => c == routine); }
 		public void Invoke (string methodName, float time) { Runtime.invokes.Add (new Runtime.Invocation { owner = this, method = methodName, due = Time.time + time }); }
 		public void CancelInvoke (string methodName) { Runtime.invokes.RemoveAll (i => i.owner == (object) this && i.method == methodName); }
 		public void CancelInvoke () { Runtime.invokes.RemoveAll (i => i.owner == (object) this); }
