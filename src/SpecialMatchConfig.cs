@@ -3,18 +3,18 @@ using UnityEngine;
 using SimpleJSON;
 
 public class SpecialMatchConfig {
-	public System.Int32 fastMatchTurnTime = 12;
-	public System.Int32 blockMatchaffectedCellsMax = 2;
-	public System.Int32 bonusMatchaffectedCellsMax = 4;
-	public System.Int32 bonusMatchMaxBonus = 2;
+	public int fastMatchTurnTime = 12;
+	public int blockMatchaffectedCellsMax = 2;
+	public int bonusMatchaffectedCellsMax = 4;
+	public int bonusMatchMaxBonus = 2;
 
 	public SpecialMatchData fastMatchData;
 	public SpecialMatchData blockMatchData;
 	public SpecialMatchData bonusMatchData;
 	public SpecialMatchData chainMatchData;
 
-	public System.Int32 valorTokenMin;
-	public System.Int32 valorTokenMax = 11;
+	public int valorTokenMin;
+	public int valorTokenMax = 11;
 
 	public SpecialMatchConfig ( JSONNode data ) {
 		// Without rule data the four SpecialMatchData stay default, with division 0 and
@@ -35,7 +35,7 @@ public class SpecialMatchConfig {
 	}
 
 	public struct SpecialMatchData {
-		public System.Int32 minDivision;
+		public int minDivision;
 		public float probability;
 
 		public SpecialMatchData ( JSONNode data ) {
