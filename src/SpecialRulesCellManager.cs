@@ -56,11 +56,10 @@ public class SpecialRulesCellManager {
 			if(blockedCellInfo.Length != 2){
 				continue;
 			}
-			int _row = int.Parse (blockedCellInfo [0]);
-			int _collumn = int.Parse (blockedCellInfo [1]);
-			// Wire format is "column,row;", so the first field is the column; GetCell(i, j) takes
-			// (row, column).
-			Cell c = board.GetCell (_collumn, _row);
+			// Wire format is "column,row;".
+			int column = int.Parse (blockedCellInfo [0]);
+			int row = int.Parse (blockedCellInfo [1]);
+			Cell c = board.GetCell (row, column);
 			celdasReglasEspeciales.Add (c);
 			c.SetBlocked ();
 		}
@@ -113,10 +112,10 @@ public class SpecialRulesCellManager {
 			if(bonusCellInfo.Length != 3){
 				continue;
 			}
-			int _row = int.Parse (bonusCellInfo [0]);
-			int _collumn = int.Parse (bonusCellInfo [1]);
+			int column = int.Parse (bonusCellInfo [0]);
+			int row = int.Parse (bonusCellInfo [1]);
 			int bonus=int.Parse(bonusCellInfo[2]);
-			Cell c = board.GetCell (_collumn, _row);
+			Cell c = board.GetCell (row, column);
 			celdasReglasEspeciales.Add (c);
 			c.SetBonus (bonus);
 		}
