@@ -246,13 +246,13 @@ public class DailyRewardOverlayController : MonoBehaviour {
         int id = data.GetPlayerRewardID();
         // Full reward art when a player card is part of the reward, the half version when it is
         // coins only.
-        bool v = (id != DailyRewardsManager.EMPTY_PLAYER_ID);
+        bool hasPlayerReward = (id != DailyRewardsManager.EMPTY_PLAYER_ID);
 
-        this.goRewardsFull.SetActive( v );
-        this.goRewardsHalf.SetActive( !v );
+        this.goRewardsFull.SetActive( hasPlayerReward );
+        this.goRewardsHalf.SetActive( !hasPlayerReward );
 
         // Si hay recompensa de jugador la ponemos
-        if (id != -1) {
+        if (id != DailyRewardsManager.EMPTY_PLAYER_ID) {
             CardData card = CardRepository.Instance.GetCardData(id);
             this.cartaRecompensa.Init(card, false, true);
             this.txRewardText.text += " + " + card.Name;
@@ -264,10 +264,10 @@ public class DailyRewardOverlayController : MonoBehaviour {
         DailyRewardsManager data = User.instance.dailyRewardsData;
         // The replace button shows only after nextReplace has passed; before that the remaining
         // time is shown instead.
-        bool f = (data.nextReplace < System.DateTime.Now);
+        bool canReplace = (data.nextReplace < System.DateTime.Now);
 
-        this.goReemplazar.SetActive(f);
-        this.goReemplazarWaiting.SetActive(!f);
+        this.goReemplazar.SetActive(canReplace);
+        this.goReemplazarWaiting.SetActive(!canReplace);
         this.txReemplazarTime.text = data.nextReplace.RemainingToCompactString();
     }
 
@@ -313,13 +313,13 @@ public class DailyRewardOverlayController : MonoBehaviour {
 
         // Comprobamos si hay recompensa de jugador  
         int id = data.GetPlayerRewardID();
-        bool v = (id != DailyRewardsManager.EMPTY_PLAYER_ID);
+        bool hasPlayerReward = (id != DailyRewardsManager.EMPTY_PLAYER_ID);
 
-        this.goRewardsFullRecoger.SetActive( v );
-        this.goRewardsHalfRecoger.SetActive( !v );
+        this.goRewardsFullRecoger.SetActive( hasPlayerReward );
+        this.goRewardsHalfRecoger.SetActive( !hasPlayerReward );
 
         // Si hay recompensa de jugador la ponemos
-        if (id != -1) {
+        if (id != DailyRewardsManager.EMPTY_PLAYER_ID) {
             CardData card = CardRepository.Instance.GetCardData(id);
             this.cartaRecompensaRecoger.Init(card, false, true);
             this.txRewardTextRecoger.text += " + " + card.Name;
@@ -346,14 +346,14 @@ public class DailyRewardOverlayController : MonoBehaviour {
     /// </summary>
     void SetupMisionesReemplazar () {
 
-        ItemListadoMisiones[] array = new ItemListadoMisiones[]{
+        ItemListadoMisiones[] filas = new ItemListadoMisiones[]{
             this.mision1Reemplazar,
             this.mision2Reemplazar,
             this.mision3Reemplazar
         };
         int p = 0;
         int indice = 0;
-        int desactivar = array.Length - 1;
+        int desactivar = filas.Length - 1;
 
         // actualizamos todo este jaleo y dependiendo de las recogidas, ocultamos los que lleven esa consigna 
         DailyRewardsManager data = User.instance.dailyRewardsData;
@@ -361,9 +361,9 @@ public class DailyRewardOverlayController : MonoBehaviour {
             if (!m.completa) {
                 // indice counts every mission, completed or not, so each row keeps the number the
                 // mission has in the full list.
-                array[p++].Init(m, indice+1, true);
+                filas[p++].Init(m, indice+1, true);
             } else {
-                array[desactivar--].gameObject.SetActive(false);
+                filas[desactivar--].gameObject.SetActive(false);
             }
             indice++;
         }
@@ -377,8 +377,7 @@ public class DailyRewardOverlayController : MonoBehaviour {
         foreach (Image img in this.ElementosTintables) {
             // Alpha is forced to 1 so the tint is always fully opaque, whatever the alpha of the
             // team colour.
-            Color c = new Color(color.r, color.g, color.b, 1);
-            img.color = c;
+            img.color = new Color(color.r, color.g, color.b, 1);
         }
 
     }

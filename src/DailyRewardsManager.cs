@@ -10,8 +10,7 @@ using System.Collections.Generic;
 public class DailyRewardsManager {
     
     /// <summary>
-    /// Player id meaning the reward has no player card; the checks below also compare with a
-    /// literal -1.
+    /// Player id meaning the reward has no player card.
     /// </summary>
     public const int EMPTY_PLAYER_ID = -1;
 
@@ -63,11 +62,11 @@ public class DailyRewardsManager {
     public int GetPlayerRewardID() {
         foreach (DailyRewardMission m in this.missions) {
             int playerId = m.GetPlayerId();
-            if (playerId != -1) {
+            if (playerId != EMPTY_PLAYER_ID) {
                 return playerId;
             }
         }
-        return -1;
+        return EMPTY_PLAYER_ID;
     }
 
     public bool IsSpecial() {
@@ -130,7 +129,7 @@ public class DailyRewardsManager {
 
             int id = m.GetPlayerId();
 
-            int rarity = id == DailyRewardsManager.EMPTY_PLAYER_ID ? 0 : CardRepository.Instance.GetCardRarity(id);
+            int rarity = id == EMPTY_PLAYER_ID ? 0 : CardRepository.Instance.GetCardRarity(id);
 
             AnalyticsPRINOTRA.Event_Mission_Finished( m.type, m.level, rarity );
         }
