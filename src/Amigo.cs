@@ -208,8 +208,7 @@ public class Amigo : MonoBehaviour {
 			topDivisionImage.gameObject.SetActive(false);
 			normalDivisionImage.gameObject.SetActive(true);
 			
-			Color imageColor = divisionManager.GetColor(newDivision);
-			normalDivisionImage.color = imageColor;
+			normalDivisionImage.color = divisionManager.GetColor(newDivision);
 			divisionText.gameObject.SetActive(true);
 			divisionText.text = newDivision.ToString();
 			divisionText.color = Color.white;

@@ -122,7 +122,7 @@ public class FacebookFacade : MonoBehaviour
 
 	public void DoLogin(bool register = false)
 	{
-		var perms = new System.Collections.Generic.List<string>() { "public_profile", "email", "user_friends" };
+		var perms = new List<string>() { "public_profile", "email", "user_friends" };
 
 		newAcc = register;
 
@@ -420,7 +420,6 @@ public class FacebookFacade : MonoBehaviour
 			data.name = p["name"].Value;
 			data.img = p["picture"]["data"]["url"].Value;
 			facebookFriendDataList.Add(data.id, data);
-			data = new FacebookFriendData();
 		}
 
 		// The rank lookup is asked for every known friend id, and LoadFriends fires right after

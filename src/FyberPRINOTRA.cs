@@ -23,8 +23,7 @@ public class FyberPRINOTRA : MonoBehaviour
 
     private void Start()
     {
-        string appId = string.Empty;
-        appId = "YOUR_FYBER_APP_ID";
+        string appId = "YOUR_FYBER_APP_ID";
         Fyber.With(appId).Start();
     }
 
@@ -83,11 +82,11 @@ public class FyberPRINOTRA : MonoBehaviour
         // A league above 0 is reported; otherwise the legend rank is reported.
         if (User.instance.league > 0)
         {
-            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game((Config.coinsWin) / 2, User.instance.league);
+            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game(Config.coinsWin / 2, User.instance.league);
         }
         else
         {
-            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game((Config.coinsWin) / 2, User.instance.legendRank);
+            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game(Config.coinsWin / 2, User.instance.legendRank);
         }
 
     }

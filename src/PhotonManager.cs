@@ -111,7 +111,7 @@ public class PhotonManager : MonoBehaviour
     void SetupConfiguration()
     {
         //Setear variables del jugador al conectarnos
-        Hashtable CustomProperties = new Hashtable{
+        Hashtable customProperties = new Hashtable{
             { "league", User.instance.league },
             { "fbId", User.instance.idFB },
             { "name", User.instance.name },
@@ -120,7 +120,7 @@ public class PhotonManager : MonoBehaviour
             { "team", User.instance.GetFranchiseID() }
         };
     
-        PhotonNetwork.player.customProperties = CustomProperties;
+        PhotonNetwork.player.customProperties = customProperties;
         
         PhotonNetwork.gameVersion = GenerateAppID();
         if (User.instance.HasFacebook())
@@ -155,11 +155,11 @@ public class PhotonManager : MonoBehaviour
             Connect();
             return;
         }
-        bool flag = NetworkManager.instance.GetFriendsFacebook(ids);
+        bool requested = NetworkManager.instance.GetFriendsFacebook(ids);
         // Only ever flips from false to true; a later failed lookup does not clear it.
         if (!isFriendsLoaded)
         {
-            isFriendsLoaded = flag;
+            isFriendsLoaded = requested;
         }
     }
     
@@ -173,8 +173,7 @@ public class PhotonManager : MonoBehaviour
         isTournamentMatch = false;
         // The room name is "<own FB id>-<friend id>". JoinPrivateMatch builds "<friend id>-<own FB
         // id>" on the other device, so both sides arrive at the same name.
-        bool flag = NetworkManager.instance.CreatePrivateRoom(User.instance.idFB + "-" + friendID);
-        return flag;
+        return NetworkManager.instance.CreatePrivateRoom(User.instance.idFB + "-" + friendID);
     }
     
     public bool JoinPrivateMatch(string friendID)
@@ -184,14 +183,14 @@ public class PhotonManager : MonoBehaviour
         nw.createdRoom = false;
         isPrivateMatch = true;
         isTournamentMatch = false;
-        bool flag = nw.JoinPrivateRoom(friendID + "-" + User.instance.idFB);
-        if (!flag)
+        bool joined = nw.JoinPrivateRoom(friendID + "-" + User.instance.idFB);
+        if (!joined)
         {
             // On a failed join the pending JoinedRoom observer is dropped so it can't fire for a
             // later room.
             NetworkManager.instance.CancelObserver(Events.JoinedRoom);
         }
-        return flag;
+        return joined;
     }
     
     public bool CancelPrivateMatch()

@@ -157,11 +157,11 @@ public class PushServiceManager : MonoBehaviour
         double DAY = 60.0 * 60.0 * 24.0;
         double HOUR = 60.0 * 60.0;
 
-        double SINCE_REGISTER = (double)time - User.instance.registerDate;
+        double SINCE_REGISTER = time - User.instance.registerDate;
 
         bool MORE_THAN_THREEDAYS = SINCE_REGISTER >= DAY * 3;
 
-        double SINCE_SEASON_START = (double)time - User.instance.season_start;
+        double SINCE_SEASON_START = time - User.instance.season_start;
         double UNTIL_SEASON_END = User.instance.season_end - time;
         double UNTIL_SEASON_NEXT = User.instance.season_next - time;
 

@@ -61,8 +61,7 @@ public class UIOverlayHasSidoRetado : MonoBehaviour
 			topDivisionImage.gameObject.SetActive(false);
 			normalDivisionImage.gameObject.SetActive(true);
 
-			Color imageColor = divisionManager.GetColor(division);
-			normalDivisionImage.color = imageColor;
+			normalDivisionImage.color = divisionManager.GetColor(division);
 
 			divisionText.gameObject.SetActive(true);
 			divisionText.text = division.ToString();
