@@ -182,7 +182,7 @@ public class BotAI {
     public int GetSecondWorseValue(CardUI c) {
         // Esta funcion me da el valor del segundo peor ataque de una carta, para que no me den logo
 
-        int _worst = 9;
+        int secondWorst = 9;
         int worst = 9;
         int worstIdx = 0;
 
@@ -202,21 +202,21 @@ public class BotAI {
             worst = c.getRightAttack();
             worstIdx = 3;
         }
-        if (_worst > c.getBottomAttack() && worstIdx != 0) {
-            _worst = c.getBottomAttack();
+        if (secondWorst > c.getBottomAttack() && worstIdx != 0) {
+            secondWorst = c.getBottomAttack();
         }
-        if (_worst > c.getTopAttack() && worstIdx != 1) {
-            _worst = c.getTopAttack();
+        if (secondWorst > c.getTopAttack() && worstIdx != 1) {
+            secondWorst = c.getTopAttack();
         }
-        if (_worst > c.getLeftAttack() && worstIdx != 2) {
-            _worst = c.getLeftAttack();
+        if (secondWorst > c.getLeftAttack() && worstIdx != 2) {
+            secondWorst = c.getLeftAttack();
         }
-        if (_worst > c.getRightAttack() && worstIdx != 3) {
-            _worst = c.getRightAttack();
+        if (secondWorst > c.getRightAttack() && worstIdx != 3) {
+            secondWorst = c.getRightAttack();
         }
 
 
-        return _worst;
+        return secondWorst;
     }
 
 
