@@ -62,7 +62,7 @@ public class DivisionManager : MonoBehaviour {
 	}
 
 	public bool IsDivisionConPopup (int userDivision) {
-		// Contains on an array needs System.Linq, and it throws if divisionesConPopup is null.
+		// Throws if divisionesConPopup is null.
 		return divisionesConPopup.Contains(userDivision);
 	}
 }
