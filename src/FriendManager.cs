@@ -43,7 +43,7 @@ public class FriendManager : MonoBehaviour {
 
 		// Home is preloaded here and only activated by VuelveAHome.
 		StartCoroutine(CargaEscenas());
-		GameObject go = Instantiate(barraCoinsPrefab) as GameObject;
+		GameObject go = Instantiate(barraCoinsPrefab);
 		go.transform.SetParent(padreBarra.GetComponentInParent<Canvas>().transform, false);
 	}
 
@@ -90,7 +90,7 @@ public class FriendManager : MonoBehaviour {
 			{
 				continue;
 			}
-			Amigo nuevoAmigo = Instantiate (prefabAmigos) as Amigo;
+			Amigo nuevoAmigo = Instantiate (prefabAmigos);
 			nuevoAmigo.SetPosition (this.contentPanel.transform);
 			nuevoAmigo.Setup (friend);
 			ActualizaObjetosDelEstado (nuevoAmigo, friend.status);
