@@ -252,7 +252,7 @@ public class DailyRewardOverlayController : MonoBehaviour {
         this.goRewardsHalf.SetActive( !hasPlayerReward );
 
         // Si hay recompensa de jugador la ponemos
-        if (id != DailyRewardsManager.EMPTY_PLAYER_ID) {
+        if (hasPlayerReward) {
             CardData card = CardRepository.Instance.GetCardData(id);
             this.cartaRecompensa.Init(card, false, true);
             this.txRewardText.text += " + " + card.Name;
@@ -319,7 +319,7 @@ public class DailyRewardOverlayController : MonoBehaviour {
         this.goRewardsHalfRecoger.SetActive( !hasPlayerReward );
 
         // Si hay recompensa de jugador la ponemos
-        if (id != DailyRewardsManager.EMPTY_PLAYER_ID) {
+        if (hasPlayerReward) {
             CardData card = CardRepository.Instance.GetCardData(id);
             this.cartaRecompensaRecoger.Init(card, false, true);
             this.txRewardTextRecoger.text += " + " + card.Name;
